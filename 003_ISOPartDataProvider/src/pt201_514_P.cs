@@ -1,0 +1,25 @@
+using GalviDex.ISOPartDataProxy;
+using ISOPartDataProvider.Extensions;
+
+namespace ISOPartDataProvider
+{
+#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt201_514_P_2.src"
+    /// <summary>
+    /// Polygon insert for the "201_5.1.4_P" code only; it uses drawing mask sub number 216.
+    /// </summary>
+    internal class pt201_514_P : ptRegularPolygon
+    {
+        public override bool IsMatchingType(IToolItem item)
+        {
+            return item.ClassInfo.ISOType == "201_5.1.4_P";
+        }
+
+        public override void GetDefaults()
+        {
+            base.GetDefaults();
+            // Must follow base.GetDefaults(), otherwise the base value would win.
+            MasksSubNr = 216;
+        }
+    }
+#line 18 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt201_514_P_2.src"
+}
