@@ -7,19 +7,14 @@ using GalviDex.ISOPartDataProxy;
 namespace GalviDex.ISODataInterface
 {
     /// <summary>
-    /// Carries one item through the ToolItemImported event: InToolItem goes in, Success, ToolId and
-    /// OutIsoPart come back.
+    /// Carries one item through the ToolItemImported event: InToolItem goes in, Success and ToolId
+    /// come back.
     /// </summary>
     public class ToolImportedEventArgs : EventArgs
     {
         public bool Success;
 
         public string ToolId;
-
-        /// <summary>
-        /// out argument
-        /// </summary>
-        public ISOPart OutIsoPart;
 
         /// <summary>
         /// in argument

@@ -1,0 +1,9 @@
+namespace GalviDex.Platform
+{
+    /// <summary>
+    /// Base class of the technology applications.
+    /// </summary>
+    public class WTTechApplication
+    {
+    }
+}
