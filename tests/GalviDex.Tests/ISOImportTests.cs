@@ -133,12 +133,20 @@ namespace GalviDex.Tests
         {
             var boxes = new List<string>();
             var form = new ImportBaseFormWithProxy();
-
-            Assert.True(FormDriver.Run(() => form.ShowDialog(), box =>
+            string dll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ISOPartDataProvider.dll");
+            File.Move(dll, dll + ".away");
+            try
             {
-                boxes.Add(box.GetType().Name);
-                box.Close();
-            }));
+                Assert.True(FormDriver.Run(() => form.ShowDialog(), box =>
+                {
+                    boxes.Add(box.GetType().Name);
+                    box.Close();
+                }));
+            }
+            finally
+            {
+                File.Move(dll + ".away", dll);
+            }
 
             Assert.Equal(new[] { "MessageBoxForm" }, boxes);
         }
