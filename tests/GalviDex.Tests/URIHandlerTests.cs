@@ -29,7 +29,7 @@ namespace GalviDex.Tests
                 listener.BeginGetContext(ar =>
                 {
                     HttpListenerContext context = listener.EndGetContext(ar);
-                    context.Response.ContentType = context.Request.Url.AbsolutePath == "/pkg/tools.zip" ? "application/zip" : "text/html";
+                    context.Response.ContentType = "application/zip";
                     context.Response.ContentLength64 = zip.Length;
                     context.Response.OutputStream.Write(zip, 0, zip.Length);
                     context.Response.Close();
