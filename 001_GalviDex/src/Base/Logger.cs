@@ -34,6 +34,7 @@ namespace GalviDex.Base
     public class Logger
     {
         private static readonly object writeLock = new object();
+        private static readonly string processId = Process.GetCurrentProcess().Id.ToString();
 
         private readonly Type type;
         private readonly LogDestination destination;
@@ -69,7 +70,7 @@ namespace GalviDex.Base
             return pattern
                 .Replace("%date", now.ToString("yyyy-MM-dd"))
                 .Replace("%exacttime", now.ToString("HH:mm:ss.fff"))
-                .Replace("%pid", Process.GetCurrentProcess().Id.ToString())
+                .Replace("%pid", processId)
                 .Replace("%thread", Thread.CurrentThread.ManagedThreadId.ToString())
                 .Replace("%level", level)
                 .Replace("%class", type.Name)
