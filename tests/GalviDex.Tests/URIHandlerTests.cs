@@ -18,49 +18,54 @@ namespace GalviDex.Tests
         {
             byte[] zip = TestFiles.Zip(("report.csv", "MID"));
             string tmp = TestFiles.NewFolder();
+            string served = Directory.CreateDirectory(Path.Combine(tmp, "served")).FullName;
+            File.WriteAllBytes(Path.Combine(served, "tools.zip"), zip);
             string openLog = Path.Combine(tmp, "xdg-open.log");
             int port = FreePort();
             var log = new StringBuilder();
 
-            using (var listener = new HttpListener())
+            // a self-signed certificate for localhost, trusted only by the handler's Mono user store (HOME=tmp)
+            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -keyout localhost.key -out localhost.crt -days 1 -subj /CN=localhost -addext subjectAltName=DNS:localhost", tmp);
+            Run("cert-sync", "--user localhost.crt", tmp);
+
+            using (Process server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(TestFiles.RepoRoot, "stubs", "download_server.py") + "\" \"" + served + "\" " + port + " localhost.crt localhost.key") { UseShellExecute = false, WorkingDirectory = tmp }))
             {
-                listener.Prefixes.Add("http://localhost:" + port + "/");
-                listener.Start();
-                listener.BeginGetContext(ar =>
+                try
                 {
-                    HttpListenerContext context = listener.EndGetContext(ar);
-                    context.Response.ContentType = "application/zip";
-                    context.Response.ContentLength64 = zip.Length;
-                    context.Response.OutputStream.Write(zip, 0, zip.Length);
-                    context.Response.Close();
-                }, null);
+                    Assert.True(SpinWait.SpinUntil(() => IsListening(port), 10000), "the download server did not start");
 
-                var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GalviDexNORDERIAWTURIHandler.exe") + "\" wthm://localhost:" + port + "/pkg/tools.zip")
-                {
-                    UseShellExecute = false,
-                    RedirectStandardError = true,
-                    RedirectStandardOutput = true
-                };
-                info.EnvironmentVariables["PATH"] = Path.Combine(TestFiles.RepoRoot, "stubs", "bin") + Path.PathSeparator + info.EnvironmentVariables["PATH"];
-                info.EnvironmentVariables["TMPDIR"] = tmp;
-                info.EnvironmentVariables["XDG_OPEN_LOG"] = openLog;
-
-                using (Process handler = Process.Start(info))
-                {
-                    handler.OutputDataReceived += (_, e) => log.AppendLine(e.Data);
-                    handler.ErrorDataReceived += (_, e) => log.AppendLine(e.Data);
-                    handler.BeginOutputReadLine();
-                    handler.BeginErrorReadLine();
-                    bool closed = handler.WaitForExit(60000);
-                    if (!closed)
+                    var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GalviDexNORDERIAWTURIHandler.exe") + "\" wthm://localhost:" + port + "/pkg/tools.zip?v=1.2")
                     {
-                        handler.Kill();
+                        UseShellExecute = false,
+                        RedirectStandardError = true,
+                        RedirectStandardOutput = true
+                    };
+                    info.EnvironmentVariables["PATH"] = Path.Combine(TestFiles.RepoRoot, "stubs", "bin") + Path.PathSeparator + info.EnvironmentVariables["PATH"];
+                    info.EnvironmentVariables["TMPDIR"] = tmp;
+                    info.EnvironmentVariables["HOME"] = tmp;
+                    info.EnvironmentVariables["XDG_OPEN_LOG"] = openLog;
+
+                    using (Process handler = Process.Start(info))
+                    {
+                        handler.OutputDataReceived += (_, e) => log.AppendLine(e.Data);
+                        handler.ErrorDataReceived += (_, e) => log.AppendLine(e.Data);
+                        handler.BeginOutputReadLine();
+                        handler.BeginErrorReadLine();
+                        bool closed = handler.WaitForExit(60000);
+                        if (!closed)
+                        {
+                            handler.Kill();
+                        }
+
+                        handler.WaitForExit();
+                        log.AppendLine("exit code " + handler.ExitCode);
+
+                        Assert.True(closed, "the handler's window did not close: " + log);
                     }
-
-                    handler.WaitForExit();
-                    log.AppendLine("exit code " + handler.ExitCode);
-
-                    Assert.True(closed, "the handler's window did not close: " + log);
+                }
+                finally
+                {
+                    server.Kill();
                 }
             }
 
@@ -72,8 +77,8 @@ namespace GalviDex.Tests
         }
 
         [Theory]
-        [InlineData("wthm://example.com/dl/tools.zip", typeof(HAM), "http://example.com/dl/tools.zip", "tools.wthm")]
-        [InlineData("wttt://example.com/dl/na%20me.zip", typeof(TT), "https://example.com/dl/na%20me.zip", "na me.wttt")]
+        [InlineData("wthm://example.com/dl/tools.zip?v=1.2", typeof(HAM), "https://example.com/dl/tools.zip?v=1.2", "tools.wthm")]
+        [InlineData("wttt://example.com/dl/na%20me.zip?src=a/b.c", typeof(TT), "https://example.com/dl/na%20me.zip?src=a/b.c", "na me.wttt")]
         [InlineData("wttu:https://example.com/dl?id=7", typeof(ToolsUnited), "https://example.com/dl?id=7", "set.wttu")]
         public void EachLinkKindChoosesItsProviderUrlAndFileName(string link, Type providerType, string url, string fileName)
         {
@@ -81,7 +86,7 @@ namespace GalviDex.Tests
 
             Assert.IsType(providerType, provider);
             Assert.Equal(url, provider.GetURL());
-            Assert.True(provider.IsResponseValid(Headers("application/zip", "attachment; filename=set.zip")));
+            Assert.True(provider.IsResponseValid(Headers("application/zip", "attachment; filename=\"set.zip\"; size=42")));
             Assert.Equal(fileName, provider.GetFileName() + "." + provider.GetFileExt());
         }
 
@@ -104,6 +109,32 @@ namespace GalviDex.Tests
             }
 
             return headers;
+        }
+
+        private static void Run(string program, string arguments, string folder)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, WorkingDirectory = folder, RedirectStandardOutput = true, RedirectStandardError = true, EnvironmentVariables = { ["HOME"] = folder } }))
+            {
+                process.StandardError.ReadToEndAsync();
+                process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        private static bool IsListening(int port)
+        {
+            try
+            {
+                using (new TcpClient("localhost", port))
+                {
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
         }
 
         private static int FreePort()

@@ -15,7 +15,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler.Providers
 
         public override string GetURL()
         {
-            return "http" + URI.Substring(URI.IndexOf(URL_PROTOCOL, StringComparison.Ordinal) + URL_PROTOCOL.Length);
+            return "https" + URI.Substring(URI.IndexOf(URL_PROTOCOL, StringComparison.Ordinal) + URL_PROTOCOL.Length);
         }
 
         public override bool IsResponseValid(WebHeaderCollection responseHeaders)
@@ -27,7 +27,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler.Providers
 
         public override string GetFileName()
         {
-            return Path.GetFileNameWithoutExtension(new System.Uri(URI).PathAndQuery);
+            return Path.GetFileNameWithoutExtension(new System.Uri(URI).AbsolutePath);
         }
 
         public override string GetFileExt()

@@ -25,7 +25,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler.Providers
 
         public override string GetFileName()
         {
-            return WebUtility.UrlDecode(Path.GetFileNameWithoutExtension(new System.Uri(URI).PathAndQuery));
+            return WebUtility.UrlDecode(Path.GetFileNameWithoutExtension(new System.Uri(URI).AbsolutePath));
         }
 
         public override string GetFileExt()

@@ -27,7 +27,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler.Providers
 
         public override string GetFileName()
         {
-            return Path.GetFileNameWithoutExtension(ContentDisposition.Substring(ContentDisposition.IndexOf("=", StringComparison.Ordinal) + 1));
+            return Path.GetFileNameWithoutExtension(ContentDisposition.Substring(ContentDisposition.IndexOf("=", StringComparison.Ordinal) + 1).Split(';')[0].Trim().Trim('"'));
         }
 
         public override string GetFileExt()
