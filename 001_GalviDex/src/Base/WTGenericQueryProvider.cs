@@ -779,7 +779,7 @@ namespace GalviDex.Base
 		public string S_FindLocationPlace()
 		{
 			return
-				"SELECT LocationId, LocationPlaces.Id AS Id, Dim1, Dim2, Dim3, Name, ToolNr AS CurTool, Descript AS ToolDescript, " + toolSizeQPart() + ", DuploNr AS Nr, DefTool, DefDuploNr FROM ((LocationPlaces LEFT JOIN ToolDuplos ON LocationPlaces.Id = ToolDuplos.CurPlace) LEFT JOIN Tools " +
+				"SELECT LocationId, LocationPlaces.Id AS Id, Dim1, Dim2, Dim3, Name, ToolNr AS CurTool, Descript AS ToolDescript, " + toolSizeQPart() + " AS ToolSize, DuploNr AS Nr, DefTool, DefDuploNr FROM ((LocationPlaces LEFT JOIN ToolDuplos ON LocationPlaces.Id = ToolDuplos.CurPlace) LEFT JOIN Tools " +
 				"ON Tools.Nr = ToolDuplos.ToolNr){0}" +
 				" UNION SELECT 0 AS LocationId, 0 AS Id, NULL As Dim1, NULL AS Dim2, NULL AS Dim3, '----' AS Name, NULL AS CurTool, NULL AS ToolDescript, NULL AS ToolSize, NULL AS Nr, 0 AS DefTool, 0 AS DefDuploNr FROM LocationPlaces" +
 				" ORDER BY Dim1, Dim2, Dim3;";

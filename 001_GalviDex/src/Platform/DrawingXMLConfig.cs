@@ -98,8 +98,8 @@ namespace GalviDex.Platform
 
         /// <summary>
         /// Always reads and writes ConfigFileName, even when the options were loaded from
-        /// DefaultConfigFileName. Only the cutting attribute and the children of the current view
-        /// are replaced; the rest of the file is written back as read.
+        /// DefaultConfigFileName. Only the cutting attribute (when a cutting option was loaded) and
+        /// the children of the current view are replaced; the rest of the file is written back as read.
         /// </summary>
         public void Save(DrawingXMLConfigOptions drawingOptionsList)
         {
@@ -114,7 +114,7 @@ namespace GalviDex.Platform
 
                 #region CuttingMeasurement
                 XmlNode CuttingMeasurementNode = doc.SelectSingleNode(CuttingMeasurementXPath);
-                if (CuttingMeasurementNode != null)
+                if (CuttingMeasurementNode != null && CuttingMeasurementOption != null)
                     CuttingMeasurementNode.Attributes[0].Value = CuttingMeasurementOption.Value;
                 #endregion
 
@@ -122,7 +122,7 @@ namespace GalviDex.Platform
                 if(optionsViewNode!=null)
                 optionsViewNode.InnerXml = drawingOptionsList.ToXmlString();
 
-                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(WTPath, ConfigFileName), Encoding.ASCII))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(WTPath, ConfigFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     writer.Indentation = 4;
@@ -138,7 +138,7 @@ namespace GalviDex.Platform
             get
             {
                 if (CurrentFunctionName != null)
-                    return String.Format(OptionsNodesXPathTemplate, CurrentFunctionName, CurrentFieldName);
+                    return FormatViewXPath(OptionsNodesXPathTemplate);
                 else
                     return null;
             }
@@ -148,10 +148,16 @@ namespace GalviDex.Platform
             get
             {
                 if (CurrentFunctionName != null)
-                    return String.Format(OptionsViewXPathTemplate, CurrentFunctionName, CurrentFieldName);
+                    return FormatViewXPath(OptionsViewXPathTemplate);
                 else
                     return null;
             }
+        }
+
+        // An XPath literal cannot escape its quote, so a name with an apostrophe is put in double quotes.
+        private string FormatViewXPath(string template)
+        {
+            return String.Format(CurrentFieldName != null && CurrentFieldName.Contains("'") ? template.Replace('\'', '"') : template, CurrentFunctionName, CurrentFieldName);
         }
 
         public DrawingXMLConfigOptions GetOptions(String functionName, String fieldName)

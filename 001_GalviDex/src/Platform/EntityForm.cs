@@ -32,6 +32,7 @@ namespace GalviDex.Platform
         protected static readonly AppUserSelections AppUserSel = AppUserSelections.GetInstance();
         private static WTEntities.AppUserRight TPCRight;
         private WTDataBound _CurrentEntity;
+        private bool lastSaveFailed; // set when the last SaveData showed a database error
 
         /// <summary>
         /// Flag for Note read-only mode, default is false
@@ -332,8 +333,10 @@ namespace GalviDex.Platform
         public virtual void SearchDataChanged(Object sender, SearchValueEventArgs<Object> e)
         {
             // The current record is saved before switching, so its edits are not lost when the
-            // search picks another record.
+            // search picks another record. When the save fails, the record stays shown.
             SaveCurrentEntity();
+            if (lastSaveFailed)
+                return;
             LoadData(e.ValueAsInt);
             // останется окно, у которрого вызвали дочернее
             this.BringToFront();
@@ -345,6 +348,8 @@ namespace GalviDex.Platform
             LastUsedEntitySelectorForm = sender as Form;
 
             SaveCurrentEntity();
+            if (lastSaveFailed)
+                return;
             LoadData(e.ValueAsInt);
             // останется окно, у которрого вызвали дочернее
             this.BringToFront();
@@ -668,6 +673,7 @@ namespace GalviDex.Platform
         {
             // ignoreEntityChanged forces the update even when Changed is false. Returns true only
             // when at least one row was updated.
+            lastSaveFailed = false;
             if (CurrentEntity == null)
                 return false;
 
@@ -681,7 +687,7 @@ namespace GalviDex.Platform
                     log.Info("Saving current entity {0}", CurrentEntity);
                     affected = CurrentEntity.DBUpdate();
                     // Zero rows means the record no longer exists. This case is rethrown to the
-                    // caller below; other errors are only shown, and the method returns false.
+                    // caller below; other errors are shown, set lastSaveFailed, and the method returns false.
                     if (affected == 0)
                         throw new WTRecordNotFoundException("DBUpdate didn't affect any records, looks like the entity has not been found: " + this);
                     changed = affected > 0;
@@ -702,6 +708,7 @@ namespace GalviDex.Platform
             {
                 log.Warn("An error has occured while saving the entity", e);
                 ShowErrorMessageBox(WTTechLang.GetMsgSafe(314, "An error while saveing a record has occured"));
+                lastSaveFailed = true;
             }
 
             return changed;
@@ -873,8 +880,10 @@ namespace GalviDex.Platform
         {
             if (MsgCreate == 0 || ShowResultMessageBox(2, "Create new record?") == DialogResult.OK)
             {
-                // The shown record is saved before the new one replaces it.
+                // The shown record is saved before the new one replaces it, and stays when the save fails.
                 SaveCurrentEntity();
+                if (lastSaveFailed)
+                    return;
                 AddNewEntity(GetEntityInstance());
                 UpdateLastRevisionOnButton();
             }

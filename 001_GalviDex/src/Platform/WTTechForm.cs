@@ -19,6 +19,7 @@ namespace GalviDex.Platform
         protected WTTechForm()
             : base()
         {
+            InitializeComponent();
         }
 
         /// <summary>
