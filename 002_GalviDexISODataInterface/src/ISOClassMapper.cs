@@ -156,12 +156,11 @@ namespace GalviDex.ISODataInterface
         }
 
         /// <summary>
-        /// Only backslashes are doubled; a double quote inside a value is left as is and ends the
-        /// quoted text in the output.
+        /// Backslashes are doubled and double quotes escaped, so each value stays one C# string.
         /// </summary>
         private string Escape(string stringToEscape)
         {
-            return stringToEscape?.Replace(@"\", @"\\");
+            return stringToEscape?.Replace(@"\", @"\\").Replace("\"", "\\\"");
         }
 
         /// <summary>

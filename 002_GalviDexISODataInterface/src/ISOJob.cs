@@ -98,7 +98,8 @@ namespace GalviDex.ISODataInterface
         {
             foreach (var item in Items)
             {
-                // Yes imports this item only; Retry imports every remaining listed item at once;
+                // Yes imports this item only; Retry imports this item and drops all further prompts,
+                // so the remaining listed items are imported when the loop reaches them;
                 // None drops all further prompts, and so skips those items; Cancel stops the whole
                 // loop, leaving later items unimported.
                 if (overwriteItems.Count != 0 && overwriteItems.Exists(x => x.MID == item.MID))
@@ -113,13 +114,7 @@ namespace GalviDex.ISODataInterface
                             overwriteItems.Remove(item);
                             break;
                         case DialogResult.Retry:
-                            // Items imported here are met again later in the outer loop, but the
-                            // list is then empty, so they are imported a second time without a
-                            // prompt.
-                            foreach (var item1 in overwriteItems)
-                            {
-                                ImportToolItem(item1);
-                            }
+                            ImportToolItem(item);
 
                             overwriteItems.Clear();
                             break;

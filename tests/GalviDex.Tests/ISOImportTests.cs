@@ -78,7 +78,7 @@ namespace GalviDex.Tests
 
         [Theory]
         [InlineData(new[] { "overwrite", "skip all" }, new[] { "A", "B", "C" })]
-        [InlineData(new[] { "overwrite all" }, new[] { "A", "B", "D", "C", "D" })]
+        [InlineData(new[] { "overwrite all" }, new[] { "A", "B", "C", "D" })]
         public void ListedItemsAskOverwriteForm(string[] answers, string[] imported)
         {
             var job = new TestJob(PackageFile(("report.csv", "")), "A", "B", "C", "D");
