@@ -56,10 +56,10 @@ namespace ISOPartDataProvider
                 // Without DC, the diameter is DCX plus both chamfer widths, e.g. DCX 20 and CHW
                 // 0.5 give 21.
                 DMC = item.GetPropertyAsFloat("DC") > 0 ? item.GetPropertyAsFloat("DC") : item.GetPropertyAsFloat("DCX") + (2 * item.GetPropertyAsFloat("CHW"));
-                // Without LU, the length of the point cone is the radius difference over
-                // tan(SIG/2), e.g. DC 20, DCN 10, SIG 90 gives 5/tan(45°) = 5. A zero SIG never
+                // Without LU, the length of the point cone is the radius difference of DMC and DCN
+                // over tan(SIG/2), e.g. DMC 20, DCN 10, SIG 90 gives 5/tan(45°) = 5. A zero SIG never
                 // reaches this point, because it switches the mask to 50 above.
-                CLength = item.GetPropertyAsFloat("LU") > 0 ? item.GetPropertyAsFloat("LU") : (item.GetPropertyAsFloat("DC") - item.GetPropertyAsFloat("DCN")) / 2 / (float)Math.Tan(((item.GetPropertyAsFloat("SIG") / 2) / 180) * Math.PI);
+                CLength = item.GetPropertyAsFloat("LU") > 0 ? item.GetPropertyAsFloat("LU") : (DMC - item.GetPropertyAsFloat("DCN")) / 2 / (float)Math.Tan(((item.GetPropertyAsFloat("SIG") / 2) / 180) * Math.PI);
                 NeckDia = item.GetPropertyAsFloat("DN");
                 UseLength = item.GetPropertyAsFloat("LN") > 0 ? item.GetPropertyAsFloat("LN") : new[] { item.GetPropertyAsFloat("LCF"), item.GetPropertyAsFloat("LU") }.AvgNonZero();
                 DMConflict = item.GetPropertyAsFloat("BD") > 0 ? item.GetPropertyAsFloat("BD")

@@ -73,8 +73,8 @@ namespace ISOPartDataProvider
             DMNose = item.GetPropertyAsFloat("DC_2") > 0 ? item.GetPropertyAsFloat("DC_2") : item.GetPropertyAsFloat("DCX");
             CWidth = item.GetPropertyAsFloat("DCN");
             DMMax = item.GetPropertyAsFloat("DCX");
-            // Standard is true unless the field equals "1", so an empty field also counts as true.
-            Standard = item.GetProperty("STANDARD") != "1";
+            // Standard is true only when the field equals "1", like the IsCenterCutting flag.
+            Standard = item.GetProperty("STANDARD") == "1";
             // e.g. DC "10", SDL "20", DC_2 "14" give "10x20 / 14".
             KeyWord = item.GetProperty("DC") + "x" + item.GetProperty("SDL") + " / " + item.GetProperty("DC_2");
             Teeth = item.GetPropertyAsShort("ZEFF");

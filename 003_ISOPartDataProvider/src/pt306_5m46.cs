@@ -90,14 +90,15 @@ namespace ISOPartDataProvider
                 ZInfluence = item.GetPropertyAsFloat("LTA") + item.GetPropertyAsFloat("PL");
             }
 
-            // The adjustable mask overrides the width, Following and the keyword set above, e.g.
-            // "30 - 40".
+            // The adjustable mask overrides the width, Following, the minimum diameter and the
+            // keyword set above, e.g. "30 - 40".
             if (MasksSubNr == 222)
             {
                 CWidth = 0;
                 Following = 1;
                 Sort = "";
                 AdjDM = true;
+                DMMin = item.GetPropertyAsFloat("DCN");
                 KeyWord = item.GetProperty("DCN") + " - " + item.GetProperty("DCX");
             }
         }

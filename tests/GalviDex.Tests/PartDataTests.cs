@@ -86,6 +86,25 @@ namespace GalviDex.Tests
         }
 
         [Fact]
+        public void DrillMasksUseComputedDiameterStandardFlagAndRangeMinimum()
+        {
+            ISOPartDataBase cone = Proxy.GetPartData(Item("306_14", "DCX=20", "CHW=0.5", "DCN=10", "SIG=90", "OAL=100", "LPR=100"));
+            Assert.Equal("pt306_14", cone.GetType().Name);
+            Assert.Equal(246, cone.MasksSubNr);
+            Assert.Equal(5.5, (float)Value(cone, "CLength"), 3);
+
+            ISOPartDataBase chamfer = Proxy.GetPartData(Item("306_4_CH", "DC=10", "SIG=140", "STA_2=90", "STANDARD=1"));
+            Assert.Equal("pt306_4_CHm47", chamfer.GetType().Name);
+            Assert.Equal(true, Value(chamfer, "Standard"));
+            Assert.Equal(false, Value(Proxy.GetPartData(Item("306_4_CH", "DC=10", "SIG=140", "STA_2=90")), "Standard"));
+
+            ISOPartDataBase adjustable = Proxy.GetPartData(Item("306_5", "DC=32", "DCN=30", "DCX=40"));
+            Assert.Equal("pt306_5m46", adjustable.GetType().Name);
+            Assert.Equal(222, adjustable.MasksSubNr);
+            Assert.Equal(30f, Value(adjustable, "DMMin"));
+        }
+
+        [Fact]
         public void ReducerAdapterIsNoAdapterAndUnknownItemsGiveNull()
         {
             ISOPartDataBase reducer = Proxy.GetPartData(Item("401_8", "BD_1=32", "BD_2=20", "LB_1=80"));
