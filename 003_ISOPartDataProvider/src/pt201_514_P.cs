@@ -3,7 +3,6 @@ using ISOPartDataProvider.Extensions;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt201_514_P_2.src"
     /// <summary>
     /// Polygon insert for the "201_5.1.4_P" code only; it uses drawing mask sub number 216.
     /// </summary>
@@ -21,5 +20,4 @@ namespace ISOPartDataProvider
             MasksSubNr = 216;
         }
     }
-#line 18 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt201_514_P_2.src"
 }

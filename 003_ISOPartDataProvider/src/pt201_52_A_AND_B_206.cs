@@ -2,7 +2,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt201_52_A_AND_B_2.src"
     /// <summary>
     /// Insert class for rhomboid type codes A and B whose corner angle comes out as "82"; it fills
     /// drawing mask sub number 206.
@@ -29,5 +28,4 @@ namespace ISOPartDataProvider
             MasksSubNr = 206;
         }
     }
-#line 16 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt201_52_A_AND_B_2.src"
 }

@@ -4,7 +4,6 @@ using ISOPartDataProvider.Extensions;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt202_5.src"
     /// <summary>
     /// Irregular milling insert. Its default mask sub number 180 can be replaced by an item
     /// attribute, and the Tooltracer fixes below only run for some replaced values.
@@ -62,5 +61,4 @@ namespace ISOPartDataProvider
 
         }
     }
-#line 20 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\pt202_5.src"
 }

@@ -3,7 +3,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptGenericTap.src"
     /// <summary>
     /// Base for taps. Maps catalogue tap fields onto drawing mask 7 as a cutting, name-giving part
     /// with WearPart 0.
@@ -67,5 +66,4 @@ namespace ISOPartDataProvider
             Sort = item.GetProperty("GRADE") + " / " + item.GetProperty("COATN");
         }
     }
-#line 20 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptGenericTap.src"
 }

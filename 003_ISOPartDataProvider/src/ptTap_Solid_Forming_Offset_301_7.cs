@@ -2,7 +2,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Forming_Offset_301_7_.src"
     /// <summary>
     /// Forming offset tap (mask sub 68). It also claims Tooltracer "301_5" items with FHA 0; those
     /// with FHA &gt; 0 go to the screwing offset class.
@@ -36,5 +35,4 @@ namespace ISOPartDataProvider
             DMNose = item.GetPropertyAsFloat("PHD") > 0 ? item.GetPropertyAsFloat("PHD") : item.GetPropertyAsFloat("TCPD");
         }
     }
-#line 22 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Forming_Offset_301_7_.src"
 }

@@ -2,7 +2,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Forming_Reinforced_301_6_2.src"
     /// <summary>
     /// Tooltracer "301_6" items with FHA &gt; 0 land here (mask sub 261); those with FHA 0 go to
     /// the 301_8 class.
@@ -35,5 +34,4 @@ namespace ISOPartDataProvider
             DMNose = item.GetPropertyAsFloat("PHD") > 0 ? item.GetPropertyAsFloat("PHD") : item.GetPropertyAsFloat("TCPD");
         }
     }
-#line 29 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Forming_Reinforced_301_6_2.src"
 }

@@ -2,7 +2,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Forming_Reinforced_301_8_.src"
     /// <summary>
     /// Forming reinforced tap (mask sub 67). Beyond its own codes, it also takes Tooltracer "301_6"
     /// items whose FHA is exactly 0.
@@ -39,5 +38,4 @@ namespace ISOPartDataProvider
             DMNose = item.GetPropertyAsFloat("PHD") > 0 ? item.GetPropertyAsFloat("PHD") : item.GetPropertyAsFloat("TCPD");
         }
     }
-#line 25 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Forming_Reinforced_301_8_.src"
 }

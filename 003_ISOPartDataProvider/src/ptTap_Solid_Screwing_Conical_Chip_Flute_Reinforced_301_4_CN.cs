@@ -2,7 +2,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Screwing_Conical_Chip_Flute_Reinforced_301_4_CN_.src"
     /// <summary>
     /// Conical chip flute reinforced tap. It is the only tap shown here that changes MaskNr.
     /// </summary>
@@ -22,5 +21,4 @@ namespace ISOPartDataProvider
             MasksSubNr = 64;
         }
     }
-#line 19 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Screwing_Conical_Chip_Flute_Reinforced_301_4_CN_.src"
 }

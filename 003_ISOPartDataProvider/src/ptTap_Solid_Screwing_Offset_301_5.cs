@@ -2,7 +2,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Screwing_Offset_301_5_.src"
     /// <summary>
     /// Screwing offset tap (mask sub 69). Tooltracer "301_5" items match only when FHA &gt; 0,
     /// while other sources match by code alone.
@@ -40,5 +39,4 @@ namespace ISOPartDataProvider
             DMNose = item.GetPropertyAsFloat("PHD") > 0 ?  item.GetPropertyAsFloat("PHD") : item.GetPropertyAsFloat("TCPD");
         }
     }
-#line 25 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Screwing_Offset_301_5_.src"
 }

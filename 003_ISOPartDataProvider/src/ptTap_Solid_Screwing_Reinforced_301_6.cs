@@ -2,7 +2,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Screwing_Reinforced_301_6_.src"
     /// <summary>
     /// Reinforced screwing tap (mask sub 69). Tooltracer items are excluded here; their "301_6"
     /// records go to the forming classes, split by FHA.
@@ -34,5 +33,4 @@ namespace ISOPartDataProvider
             DMNose = item.GetPropertyAsFloat("PHD");
         }
     }
-#line 20 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\ptTap_Solid_Screwing_Reinforced_301_6_.src"
 }

@@ -4,7 +4,6 @@ using GalviDex.ISOPartDataProxy;
 
 namespace ISOPartDataProvider.Extensions
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\IToolItemExtensions.src"
     public static class IToolItemExtensions
     {
         /// <summary>
@@ -41,5 +40,4 @@ namespace ISOPartDataProvider.Extensions
             return item.GetProperty<T>(propertyName, false);
         }
     }
-#line 44 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\IToolItemExtensions.src"
 }

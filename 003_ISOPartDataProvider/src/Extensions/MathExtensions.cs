@@ -2,7 +2,6 @@ using System.Linq;
 
 namespace ISOPartDataProvider.Extensions
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\MathExtensions.src"
     internal static class MathExtensions
     {
         /// <summary>
@@ -27,6 +26,4 @@ namespace ISOPartDataProvider.Extensions
             return values.Where(x => x != 0).DefaultIfEmpty(0).First();
         }
     }
-
-#line 25 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\MathExtensions.src"
 }

@@ -2,7 +2,6 @@ using System;
 
 namespace ISOPartDataProvider.Extensions
 {
-#line 1 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\StringExtensions.src"
     internal static class StringExtensions
     {
         public static bool StringStartsWith(string value1, string value2)
@@ -22,5 +21,4 @@ namespace ISOPartDataProvider.Extensions
             return value2;
         }
     }
-#line 17 "..\..\src\IsoPartData\Customized\ISOPartDataProvider\public_domain_source\StringExtensions.src"
 }
