@@ -40,7 +40,7 @@ namespace ISOPartDataProvider
             this.DMNose = item.GetPropertyAsFloat("DC");
             this.NeckDia = item.GetPropertyAsFloat("DN");
             this.UseLength = item.GetPropertyAsFloat("LH");
-            this.DMConflict = (float)Math.Max(item.GetPropertyAsFloat("DCON"), item.GetPropertyAsFloat("DCONMS"));
+            this.DMConflict = Math.Max(item.GetPropertyAsFloat("DCON"), item.GetPropertyAsFloat("DCONMS"));
             this.ZConflict = item.GetPropertyAsFloat("OAL") - item.GetPropertyAsFloat("LS");
             // This is the complement of the chamfer angle. For example, KCH 45 gives 45 and KCH 30
             // gives 60.

@@ -67,7 +67,7 @@ namespace ISOPartDataProvider
             // Only Tooltracer records take LPR; all others get 0.
             ZInfluence = item.GetProperty("dataSource") == "Tooltracer" ? item.GetPropertyAsFloat("LPR") : 0;
             CArc = item.GetFirstNonEmptyPropertyWithIndex<float>("SIG", 1u);
-            KeyWord = ((float)(new[] { item.GetPropertyAsFloat("CDI"), item.GetPropertyAsFloat("DC") }.FirstNonZero())).ToString();
+            KeyWord = new[] { item.GetPropertyAsFloat("CDI"), item.GetPropertyAsFloat("DC") }.FirstNonZero().ToString();
             Teeth = item.GetPropertyAsShort("NOF");
             // A missing or zero NOF counts as two flutes.
             if (Teeth == 0)
