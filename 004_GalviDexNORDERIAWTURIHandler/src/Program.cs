@@ -31,7 +31,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler
             string cmdArg = args.Length < 1 ? null : args[0];
 
             Reporter.Ready += (o, e) => Task.Factory.StartNew(() => RunAsync(cmdArg));
-            Reporter.Init(5);
+            Reporter.Init(STEPS);
         }
 
         private static void RunAsync(string cmdLineArg)

@@ -70,7 +70,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler
             this.btnDetails.TabIndex = 10;
             this.btnDetails.Text = "INFO";
             this.btnDetails.UseVisualStyleBackColor = true;
-            this.btnDetails.CheckedChanged += new System.EventHandler(this.btnDetailz_CheckedChanged);
+            this.btnDetails.CheckedChanged += new System.EventHandler(this.btnDetails_CheckedChanged);
             // 
             // SimpleActionProgressReporterForm
             // 

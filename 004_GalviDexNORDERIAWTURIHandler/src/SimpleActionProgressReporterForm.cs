@@ -13,7 +13,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler
         private readonly Size NormalSize;
         private readonly Size ExpandedSize;
 
-        private void btnDetailz_CheckedChanged(object sender, EventArgs e)
+        private void btnDetails_CheckedChanged(object sender, EventArgs e)
         {
             ChangeDetailsVisibility(btnDetails.Checked);
         }

@@ -15,7 +15,7 @@ namespace GalviDex.NORDERIA.WT_URI_Handler
                     .GetTypes()
                     .Where(type => typeof(IURIHandlerProvider).IsAssignableFrom(type) && type.IsClass && !type.IsAbstract)
                     .Select(t => (IURIHandlerProvider)Activator.CreateInstance(t))
-                    .First(instance => instance.IsURIRecognized(uri)); ;
+                    .First(instance => instance.IsURIRecognized(uri));
         }
     }
 }
