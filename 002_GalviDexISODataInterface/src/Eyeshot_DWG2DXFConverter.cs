@@ -30,7 +30,7 @@ namespace GalviDex.ISODataInterface
             {
                 var dxfFilePath = Path.ChangeExtension(dwgFilePath, "dxf");
 
-                var rdrdwg = new ReadAutodesk(dwgFilePath, null, false, ReadAutodesk.hatchImportType.Native);
+                var dwgReader = new ReadAutodesk(dwgFilePath, null, false, ReadAutodesk.hatchImportType.Native);
                 // The viewport is the scene for both steps: the reader adds its entities to it,
                 // and the writer exports from it.
                 using (var viewport = new ViewportLayout())
@@ -38,13 +38,13 @@ namespace GalviDex.ISODataInterface
                     viewport.Unlock("EYESHOT-LICENSE-KEY");
                     viewport.CreateGraphics();
 
-                    rdrdwg.DoWork();
-                    rdrdwg.AddToScene(viewport);
+                    dwgReader.DoWork();
+                    dwgReader.AddToScene(viewport);
 
-                    var wrtdxf = new WriteAutodesk(new WriteParamsWithTextStyles(viewport, false), dxfFilePath,
+                    var dxfWriter = new WriteAutodesk(new WriteParamsWithTextStyles(viewport, false), dxfFilePath,
                         WriteAutodesk.versionType.R2000, 0.01);
 
-                    wrtdxf.DoWork();
+                    dxfWriter.DoWork();
                 }
 
                 log.Info("    ...OK: " + dxfFilePath);
