@@ -31,11 +31,11 @@ namespace ISOPartDataProvider
 
             // Convert.ToInt16 returns 0 for a null attribute but throws on text that is not
             // numeric or is outside the short range.
-            short i = Convert.ToInt16(item.GetAttributeValue("MasksSubNr"));
+            short masksSubNr = Convert.ToInt16(item.GetAttributeValue("MasksSubNr"));
             // Zero or a negative value keeps the default 180.
-            if (i > 0)
+            if (masksSubNr > 0)
             {
-                MasksSubNr = i;
+                MasksSubNr = masksSubNr;
             }
 
             // These three branches only run when the attribute picked 118, 218 or 117, since 180
